@@ -439,7 +439,7 @@ namespace NanoVNA
         }
 
         /// <summary>
-        /// Adds a curve whose values pass through Helper.LimitChart; PointPair.Missing leaves a
+        /// Adds a curve whose x and y values pass through Helper.LimitChart; PointPair.Missing leaves a
         /// point out.
         /// </summary>
         private LineItem AddCurve(string label, Color color, double[] x, IEnumerable<double> y)
@@ -448,7 +448,7 @@ namespace NanoVNA
             var i = 0;
             foreach (var v in y)
             {
-                points.Add(x[i++], v == PointPair.Missing ? v : Helper.LimitChart(v));
+                points.Add(Helper.LimitChart(x[i++]), v == PointPair.Missing ? v : Helper.LimitChart(v));
             }
             return zedGraph.GraphPane.AddCurve(label, points, color, SymbolType.None);
         }
@@ -467,7 +467,7 @@ namespace NanoVNA
                 scale.Min = -1.1;
                 scale.Max = 1.1;
             }
-            AddCurve("S11", Color.Red, S11.Select(v => Helper.LimitChart(v.re)).ToArray(), S11.Select(v => v.im));
+            AddCurve("S11", Color.Red, S11.Select(v => v.re).ToArray(), S11.Select(v => v.im));
         }
 
         /// <summary>
