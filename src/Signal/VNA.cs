@@ -10,23 +10,23 @@ namespace NanoVNA.Signal
         /// Each output angle is shifted by multiples of 360 until it lies within 180 degrees of the
         /// previous output, so the first value is brought near zero.
         /// </summary>
-        public static double[] Unwrap(double[] ang11)
+        public static double[] Unwrap(double[] angles)
         {
-            double[] result = new double[ang11.Length];
-            double num = 0;
+            double[] result = new double[angles.Length];
+            double previous = 0;
             for (int i = 0; i < result.Length; i++)
             {
-                double num2 = ang11[i];
-                while (num2 - num < -180)
+                double angle = angles[i];
+                while (angle - previous < -180)
                 {
-                    num2 += 360;
+                    angle += 360;
                 }
-                while (num2 - num > 180)
+                while (angle - previous > 180)
                 {
-                    num2 -= 360;
+                    angle -= 360;
                 }
-                num = num2;
-                result[i] = num2;
+                previous = angle;
+                result[i] = angle;
             }
             return result;
         }
@@ -47,19 +47,19 @@ namespace NanoVNA.Signal
             }
             // Result is in seconds; for example a -36 degree step over 1 MHz gives 36/(1e6*360) =
             // 100 ns.
-            double df3 = -da / (df * 360);
-            return df3 * 1e9;
+            double delay = -da / (df * 360);
+            return delay * 1e9;
         }
 
         public static double GroupDelay2(complex v, double f0, complex w, double f1)
         {
-            double f2 = f1 - f0;
-            // Computes the angle of w times the conjugate of v, so the phase difference comes out
-            // unwrapped without degree arithmetic.
-            double ang0 = w.re * v.im - w.im * v.re;
-            double ang1 = w.re * v.re + w.im * v.im;
-            double g_delay = Math.Atan2(ang0, ang1) / (2 * Math.PI * f2);
-            return g_delay * 1e9;
+            double df = f1 - f0;
+            // Computes the angle of v times the conjugate of w, the negated phase step, so it
+            // comes out unwrapped without degree arithmetic.
+            double im = w.re * v.im - w.im * v.re;
+            double re = w.re * v.re + w.im * v.im;
+            double delay = Math.Atan2(im, re) / (2 * Math.PI * df);
+            return delay * 1e9;
         }
 
         public static double PhaseDelay(double a, double f)
@@ -112,7 +112,7 @@ namespace NanoVNA.Signal
             // Expands z0*(1+G)/(1-G) into real and imaginary parts with G given as magnitude and
             // angle in degrees.
             resistance = (1 - Math.Pow(mag * Math.Cos(ang / 180 * Math.PI), 2) - Math.Pow(mag * Math.Sin(ang / 180 * Math.PI), 2)) / (Math.Pow(1 - mag * Math.Cos(ang / 180 * Math.PI), 2) + Math.Pow(mag * Math.Sin(ang / 180 * Math.PI), 2)) * z0;
-            reactance = 2 * (mag * Math.Sin(ang / 180 * Math.PI)) / (Math.Pow(1 - mag * Math.Cos(ang / 180 * Math.PI), 2) + Math.Pow(mag * Math.Sin(ang / 180 * Math.PI), 2)) * z0; ;
+            reactance = 2 * (mag * Math.Sin(ang / 180 * Math.PI)) / (Math.Pow(1 - mag * Math.Cos(ang / 180 * Math.PI), 2) + Math.Pow(mag * Math.Sin(ang / 180 * Math.PI), 2)) * z0;
             impedance = Math.Sqrt(resistance * resistance + reactance * reactance);
         }
 
