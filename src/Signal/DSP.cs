@@ -55,9 +55,8 @@ namespace NanoVNA.Signal
             FFT_inplace(odd);
             for (var i = 0; i < N / 2; i++)
             {
-                double angle = i;
                 // Twiddle factor e^(-2πi·k/N). For N=8 and k=1 the angle is -π/4.
-                angle = -2 * Math.PI * angle / N;
+                double angle = -2 * Math.PI * i / N;
                 var cost = Math.Cos(angle);
                 var sint = Math.Sin(angle);
                 var e_i = new complex(cost, sint);
