@@ -7,10 +7,9 @@ namespace NanoVNA.Signal
     public static class complexLinqExt
     {
         /// <summary>
-        /// This divides by the count, so it returns the mean of the items, not the plain sum. The
-        /// sequence is enumerated twice.
+        /// The mean of the items. The sequence is enumerated twice.
         /// </summary>
-        public static complex Sum(this IEnumerable<complex> list)
+        public static complex Average(this IEnumerable<complex> list)
         {
             var sum = complex.Zero;
             foreach (var c in list)

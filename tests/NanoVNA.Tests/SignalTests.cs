@@ -22,7 +22,7 @@ namespace NanoVNA.Tests
 
             var constant = Enumerable.Repeat(new complex(2, 0), 64).ToArray();
             DSP.ApplyWindow(constant, WindowType.Blackman);
-            Assert.Equal(2, constant.Sum().re, 9);
+            Assert.Equal(2, constant.Average().re, 9);
         }
 
         [Fact]
